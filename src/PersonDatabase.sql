@@ -1,0 +1,1 @@
+CREATE TABLE PersonTable (PersonID INTEGER PRIMARY KEY, FirstName TEXT);
