@@ -63,17 +63,16 @@ namespace SytaRo
                 Console.WriteLine("# rows before change: {0}", ds.Tables["PersonTable"].Rows.Count);
                 DataColumn[] keys = new DataColumn[1];
                 keys[0] = ds.Tables["PersonTable"].Columns["PersonID"];
-                // With PersonID as key, adding a row whose ID already exists throws at Rows.Add,
-                // and the catch below ends the handler without saving or listing the name.
+                // With PersonID as key, adding a row whose ID already exists throws at Rows.Add.
                 ds.Tables["PersonTable"].PrimaryKey = keys;
                 ds.Tables["PersonTable"].Columns["FirstName"].Unique = false;
                 DataRow row = ds.Tables["PersonTable"].NewRow();
-                row["PersonID"] = "17000";
+                // A new person's ID is one above the highest, or 17000 in an empty table.
+                object maxID = ds.Tables["PersonTable"].Compute("MAX(PersonID)", "");
+                row["PersonID"] = maxID is DBNull ? 17000 : Convert.ToInt64(maxID) + 1;
                 row["FirstName"] = _mytextbox.Value;
                 ds.Tables["PersonTable"].Rows.Add(row);
-                // Added items show only the first name, while items loaded at startup show
-                // "ID\tName".
-                _mylist.Items.Add(row["FirstName"].ToString());
+                _mylist.Items.Add(row["PersonID"] + "\t" + row["FirstName"]);
                 adpt.Update(ds, "PersonTable");
                 conn.Close();
             }

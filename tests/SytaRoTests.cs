@@ -54,4 +54,36 @@ public class SytaRoTests
         Assert.Equal(new[] { "3\tAnna", "5\tBert" }, part.Items);
         Assert.EndsWith("<BR>Text Property: &lt;b&gt;&amp;", html.ToString());
     }
+
+    [Fact]
+    public void EachClickSetsTitleAndSavesAndListsNameWithNextId()
+    {
+        Database(AnnaAndBert);
+        var part = new Part();
+        part.Click("Zoe");
+        part.Click("Yan");
+        Assert.Equal("Yan", part.Title);
+        Assert.Equal(new[] { "3\tAnna", "5\tBert", "6\tZoe", "7\tYan" }, part.Items);
+        Assert.Equal("6|Zoe\n7|Yan\n", Sql("SELECT * FROM PersonTable WHERE PersonID > 5;"));
+    }
+
+    [Fact]
+    public void FirstPersonInEmptyTableGets17000()
+    {
+        Database("");
+        var part = new Part();
+        part.Click("Zoe");
+        Assert.Equal(new[] { "17000\tZoe" }, part.Items);
+    }
+
+    [Fact]
+    public void FailedSaveStillSetsTitleAndListsNothing()
+    {
+        Database(AnnaAndBert);
+        var part = new Part();
+        Sql("DROP TABLE PersonTable;");
+        part.Click("Zoe");
+        Assert.Equal("Zoe", part.Title);
+        Assert.Equal(new[] { "3\tAnna", "5\tBert" }, part.Items);
+    }
 }
