@@ -50,9 +50,9 @@ namespace SytaRo
            
             //Update database of the input with after the btn click
             string ConnectString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=PersonDatabase.mdb";
+            OleDbConnection conn = new OleDbConnection(ConnectString);
             try
             {
-                OleDbConnection conn = new OleDbConnection(ConnectString);
                 conn.Open();
                 OleDbDataAdapter adpt = new OleDbDataAdapter("SELECT PersonID, FirstName FROM PersonTable", conn);
                 // The command builder derives the INSERT used by Update from this SELECT, so the
@@ -72,12 +72,16 @@ namespace SytaRo
                 row["PersonID"] = maxID is DBNull ? 17000 : Convert.ToInt64(maxID) + 1;
                 row["FirstName"] = _mytextbox.Value;
                 ds.Tables["PersonTable"].Rows.Add(row);
-                _mylist.Items.Add(row["PersonID"] + "\t" + row["FirstName"]);
                 adpt.Update(ds, "PersonTable");
-                conn.Close();
+                _mylist.Items.Add(row["PersonID"] + "\t" + row["FirstName"]);
             }
-            catch
+            catch (Exception ex)
             {
+                this.Controls.Add(new LiteralControl("<BR>Not saved: " + SPEncode.HtmlEncode(ex.Message)));
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 

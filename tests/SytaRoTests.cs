@@ -81,9 +81,12 @@ public class SytaRoTests
     {
         Database(AnnaAndBert);
         var part = new Part();
-        Sql("DROP TABLE PersonTable;");
+        Sql("CREATE TRIGGER Refuse BEFORE INSERT ON PersonTable BEGIN SELECT RAISE(ABORT, 'disk full'); END;");
         part.Click("Zoe");
+        var html = new StringWriter();
+        part.RenderControl(new HtmlTextWriter(html));
         Assert.Equal("Zoe", part.Title);
         Assert.Equal(new[] { "3\tAnna", "5\tBert" }, part.Items);
+        Assert.Contains("disk full", html.ToString());
     }
 }
